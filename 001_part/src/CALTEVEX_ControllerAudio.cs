@@ -1,0 +1,26 @@
+using UnityEngine;
+using UnityEngine.Audio;
+using UnityEngine.UI;
+
+public class CALTEVEX_ControllerAudio : MonoBehaviour
+{
+   
+    public Toggle volume;
+
+    
+    void Start()
+    {
+        volume.isOn = true;
+    }
+
+    private void Update()
+    {
+        AudioSource audioText = GetComponentInChildren<AudioSource>();
+        if (audioText != null)
+        {
+            // The AudioSource is looked up every frame so that one created or swapped in later is
+            // still muted or unmuted.
+            audioText.mute = volume.isOn ? false : true;
+        }
+    }
+}
