@@ -212,6 +212,7 @@ public class CALTEVEX_KhamPhaController : MonoBehaviour
         {
             btnNextStep.onClick.AddListener(HandleNextButtonClick);
         }
+        tgClick.tgRotate.onValueChanged.AddListener(HandleRotateToggle);
     }
 
     void HandleNextButtonClick()

@@ -40,8 +40,6 @@ public class CALTEVEX_LuyenTapDenLong : MonoBehaviour
             {
                 animObj3D.SetBool("exit", true);
                 MovePointToPointUI(transform.localPosition, new Vector3(-4.33f, -0.75f, 0.31f));
-                // ResetComponent(4) and ResetComponent(5) are called on opposite sides of
-                // SetAnswerQues in the two listeners.
                 inputAnswer.GetComponent<CALTEVEX_KP_PopupAnswer>().ResetComponent(4);
                 inputAnswer.GetComponent<CALTEVEX_KP_PopupAnswer>().SetAnswerQues(12);
                 inputAnswerMove.Move();
@@ -60,8 +58,8 @@ public class CALTEVEX_LuyenTapDenLong : MonoBehaviour
                 isClicked = true;
                 animObj3D.SetBool("exit", true);
                 MovePointToPointUI(transform.localPosition, new Vector3(-4.33f, -0.75f, 0.31f));
-                inputAnswer.GetComponent<CALTEVEX_KP_PopupAnswer>().SetAnswerQues(30);
                 inputAnswer.GetComponent<CALTEVEX_KP_PopupAnswer>().ResetComponent(5);
+                inputAnswer.GetComponent<CALTEVEX_KP_PopupAnswer>().SetAnswerQues(30);
                 inputAnswerMove.Move();
                 indexQues = 1;
             }
@@ -151,8 +149,8 @@ public class CALTEVEX_LuyenTapDenLong : MonoBehaviour
         }
         bgMovement = backgroundDenLong.GetComponent<CALTEVEX_ObjectMovement>();
         objMovement = object3D.GetComponent<CALTEVEX_ObjectMovement>();
-        toggleQuestion[0].GetComponentInChildren<Text>().text = "A. Mỗi chiếc đèn lồng cần dùng ... nan tre";
-        toggleQuestion[1].GetComponentInChildren<Text>().text = "B. 5 Chiếc đèn lồng như vậy cần dùng ... tờ giấy";
+        toggleQuestion[0].GetComponentInChildren<Text>(true).text = "A. Mỗi chiếc đèn lồng cần dùng ... nan tre";
+        toggleQuestion[1].GetComponentInChildren<Text>(true).text = "B. 5 Chiếc đèn lồng như vậy cần dùng ... tờ giấy";
 
         inputAnswerMove = inputAnswer.GetComponent<CALTEVEX_ObjectMovement>();
         popupAnswer = inputAnswer.GetComponent<CALTEVEX_KP_PopupAnswer>();

@@ -14,7 +14,7 @@ public class CALTEVEX_ToggleClick : MonoBehaviour
     [SerializeField]
     private Toggle[] arrToggle = new Toggle[3];
     [SerializeField]
-    private Toggle tgRotate;
+    public Toggle tgRotate;
     [SerializeField]
     private Button returnBtn;
 
