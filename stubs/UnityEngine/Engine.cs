@@ -238,7 +238,7 @@ namespace UnityEngine
         }
 
         // Each frame, overlapping enabled 2D boxes on active objects send OnTriggerStay2D to both,
-        // and OnTriggerExit2D once they part.
+        // and OnTriggerExit2D once they part while both are still there.
         private static void Triggers()
         {
             List<BoxCollider2D> boxes = components.OfType<BoxCollider2D>().Where(b => b.isActiveAndEnabled).ToList();
@@ -255,7 +255,7 @@ namespace UnityEngine
                 }
             }
             foreach (var (a, b) in now) SendPair(a, b, "OnTriggerStay2D");
-            foreach (var (a, b) in touching.Where(p => !now.Contains(p)).ToList()) SendPair(a, b, "OnTriggerExit2D");
+            foreach (var (a, b) in touching.Where(p => !now.Contains(p) && p.Item1.isActiveAndEnabled && p.Item2.isActiveAndEnabled).ToList()) SendPair(a, b, "OnTriggerExit2D");
             touching.Clear();
             touching.UnionWith(now);
         }
