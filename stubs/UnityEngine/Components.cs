@@ -78,10 +78,8 @@ namespace UnityEngine
 
     public struct AnimatorStateInfo
     {
-        internal string state;
         public float length { get; internal set; }
         public float normalizedTime { get; internal set; }
-        public bool IsName(string name) => state == name;
     }
 
     // Every state lasts one second; normalizedTime counts the loops since Play.
@@ -99,7 +97,7 @@ namespace UnityEngine
 
         public void SetBool(string name, bool value) => bools[name] = value;
         public bool GetBool(string name) => bools.TryGetValue(name, out bool value) && value;
-        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => new AnimatorStateInfo { state = state, length = 1f, normalizedTime = Time.time - playedAt };
+        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => new AnimatorStateInfo { length = 1f, normalizedTime = Time.time - playedAt };
     }
 
     public class ParticleSystem : Component

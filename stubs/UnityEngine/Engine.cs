@@ -50,7 +50,7 @@ namespace UnityEngine
             building = true;
             try { sceneBuilder(index); }
             finally { building = false; }
-            foreach (GameObject g in AllObjects().ToList()) Activate(g);
+            foreach (Component c in AllObjects().ToList().SelectMany(g => g.components.ToList()).Where(c => !c.awoken)) Activate(c);
         }
 
         internal static void Frame()
@@ -329,7 +329,7 @@ namespace UnityEngine
         public static float time => Engine.frameCount * 0.02f;
     }
 
-    public enum KeyCode { None, Space, Return, Escape, LeftArrow, RightArrow, UpArrow, DownArrow }
+    public enum KeyCode { None, LeftArrow, RightArrow }
 
     public static class Input
     {
@@ -342,7 +342,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) => Console.WriteLine(message);
-        public static void LogWarning(object message) => Console.WriteLine("Warning: " + message);
         public static void LogError(object message) => Console.WriteLine("Error: " + message);
     }
 
@@ -354,7 +353,7 @@ namespace UnityEngine
     }
 
     // Reads a local file (a path or a file:// address) at once.
-    public class WWW : IDisposable
+    public class WWW
     {
         public WWW(string url)
         {
@@ -364,7 +363,6 @@ namespace UnityEngine
 
         public bool isDone => true;
         public byte[] bytes { get; }
-        public void Dispose() { }
     }
 }
 

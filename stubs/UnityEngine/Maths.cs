@@ -155,6 +155,6 @@ namespace UnityEngine
         private static readonly System.Random random = new System.Random();
 
         // The maximum is exclusive.
-        public static int Range(int minInclusive, int maxExclusive) => minInclusive < maxExclusive ? random.Next(minInclusive, maxExclusive) : minInclusive;
+        public static int Range(int minInclusive, int maxExclusive) => random.Next(minInclusive, maxExclusive);
     }
 }
