@@ -55,7 +55,15 @@ namespace Lesson
             Engine.pointerOverUI = control != null;
             Engine.mousePosition = target.transform.position;
             Engine.mouseDown[0] = true;
-            if (control != null && control.isActiveAndEnabled && control.interactable) control.Click();
+            try
+            {
+                if (control != null && control.isActiveAndEnabled && control.interactable) control.Click();
+            }
+            catch (Exception e)
+            {
+                // Logged, as Unity's event system does, and the frame goes on.
+                Debug.LogError(e.ToString());
+            }
             Engine.Frame();
             Release(0);
         }
