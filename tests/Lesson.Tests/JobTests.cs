@@ -456,7 +456,7 @@ namespace Lesson.Tests
             Console.SetOut(console);
             try { CALTEVEX_LuaChon.Instance.PlayAudioName("khongCo"); }
             finally { Console.SetOut(was); }
-            Assert.True(console.ToString().Contains("Kiểm tra đường dẫn"));
+            Assert.Matches("Kiểm tra đường dẫn", console.ToString());
             Assert.True(Playing() == null);
             CALTEVEX_LuaChon.Instance.PlayAudioName("ring");
             AudioPath.Instance.PlayAudioLoop();
