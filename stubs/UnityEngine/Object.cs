@@ -58,7 +58,6 @@ namespace UnityEngine
             }
         }
 
-        public GameObject gameObject => this;
         public bool activeSelf => active;
         public bool activeInHierarchy => !destroyed && active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
         public void SetActive(bool value) => Engine.SetActive(this, value);
@@ -106,7 +105,6 @@ namespace UnityEngine
         public GameObject gameObject { get; internal set; }
         public Transform transform => gameObject.transform;
         public override string name { get => gameObject.name; set => gameObject.name = value; }
-        public string tag => gameObject.tag;
         public bool CompareTag(string other) => gameObject.CompareTag(other);
         public T GetComponent<T>() => gameObject.GetComponent<T>();
         public bool TryGetComponent<T>(out T component) => gameObject.TryGetComponent(out component);
