@@ -443,13 +443,15 @@ namespace Lesson.Tests
             Player.Load(3);
             CALTEVEX_LuaChon.Instance.PlayAudioName("traLoiDung");
             Assert.Equal("traLoiDung", Playing());
-            var mp3 = new NLayer.MpegFile(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Sounds", "traLoiDung.mp3"));
             AudioClip clip = AudioPath.Instance._sound.clip;
-            Assert.Equal(mp3.SampleRate, clip.frequency);
-            var buffer = new float[4096];
-            int total = 0, read;
-            while ((read = mp3.ReadSamples(buffer, 0, buffer.Length)) > 0) total += read;
-            Assert.Equal(total / mp3.Channels, clip.samples);
+            int total = 0;
+            using (var file = File.OpenRead(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Sounds", "traLoiDung.mp3")))
+                for (var frame = NAudio.Wave.Mp3Frame.LoadFromStream(file); frame != null; frame = NAudio.Wave.Mp3Frame.LoadFromStream(file))
+                {
+                    Assert.Equal(frame.SampleRate, clip.frequency);
+                    total += frame.SampleCount;
+                }
+            Assert.Equal(total, clip.samples);
             Player.Wait(1);
             var console = new StringWriter();
             TextWriter was = Console.Out;
