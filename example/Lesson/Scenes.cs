@@ -134,7 +134,7 @@ namespace Lesson
             return (root, canvas);
         }
 
-        // A solid with its vertices, edges and faces, each a clickable box at its own spot.
+        // A solid with its vertices, edges and faces, each a box at its own spot; it opens in vertex mode, so only the vertices take clicks.
         private static GameObject Solid(string name, GameObject parent, int vertices, int edges, int faces)
         {
             GameObject solid = Make(name, parent);
@@ -143,7 +143,12 @@ namespace Lesson
             foreach (var (kind, count, y) in kinds)
             {
                 GameObject group = Make(kind, solid);
-                for (int i = 0; i < count; i++) At(Make(kind + (i + 1), group, typeof(MeshRenderer), typeof(BoxCollider)), -2 + i, y).GetComponent<MeshRenderer>().material = new Material { name = "Base" };
+                for (int i = 0; i < count; i++)
+                {
+                    GameObject part = At(Make(kind + (i + 1), group, typeof(MeshRenderer), typeof(BoxCollider)), -2 + i, y);
+                    part.GetComponent<MeshRenderer>().material = new Material { name = "Base" };
+                    part.GetComponent<BoxCollider>().enabled = kind == "Dinh";
+                }
             }
             solid.SetActive(false);
             return solid;

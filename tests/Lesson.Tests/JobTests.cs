@@ -161,6 +161,8 @@ namespace Lesson.Tests
             Assert.True(Active("Solid1"));
             Assert.False(Active("Model"));
             Near(0, 0, Pos("Solid1"));
+            Player.Click("Solid1/Canh/Canh1");
+            Assert.Equal("Base", Get<MeshRenderer>("Solid1/Canh/Canh1").material.name);
             Player.Click("Dinh1");
             Assert.True(Get<MeshRenderer>("Dinh1").enabled);
             Player.Click("tgCanh");
