@@ -166,6 +166,7 @@ public class CALTEVEX_InputManager : MonoBehaviour
     void OnDisable()
     {
         lstInput.Clear();
+        SetInteractable(true);
         text.text = $"{0}";
     }
 

@@ -202,7 +202,7 @@ namespace Lesson
             // The shared answer popup; its Calculator types into the popup's own field.
             GameObject popup = UI("Popup", canvas, typeof(TMP_InputField));
             Mover(popup, 1200, 0, 600, 0);
-            GameObject calculator = UI("Calculator", popup, typeof(Image));
+            GameObject calculator = UI("Calculator", popup, typeof(Image), typeof(CanvasGroup));
             Tmp("Number", calculator, "0");
             foreach (string name in new[] { "btnNhap", "btnDelete", "Close" }) Btn(name, calculator);
             Tgl("Move", calculator);

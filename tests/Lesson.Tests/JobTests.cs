@@ -274,11 +274,18 @@ namespace Lesson.Tests
             Assert.False(Get<CALTEVEX_DragUI>("Calculator").enabled);
             Player.Click("Move");
             Assert.True(Get<CALTEVEX_DragUI>("Calculator").enabled);
+            Vector3 onto = Obj("Question1").transform.position;
+            Player.Drag("Calculator", "Question1");
+            Near(onto, Obj("Calculator").transform.position);
+            foreach (string key in new[] { "3", "4", "5" }) Player.Click("Calculator/" + key);
+            Assert.False(Get<Button>("Calculator/6").interactable);
             Player.Click("btnNhap");
-            Assert.Equal("12", Get<TMPro.TMP_InputField>("Popup").text);
+            Assert.Equal("12345", Get<TMPro.TMP_InputField>("Popup").text);
             Assert.False(Active("Calculator"));
             Player.Click("Popup");
             Assert.Equal("0", Text("Number"));
+            Player.Click("Calculator/6");
+            Assert.Equal("6", Text("Number"));
             Player.Click("Close");
             Assert.False(Active("Calculator"));
         }
