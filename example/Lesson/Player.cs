@@ -154,7 +154,8 @@ namespace Lesson
             }
         }
 
-        private static string AudioName()
+        // The sound last asked for, as the scripts write it into ConfigAudio.xml.
+        public static string AudioName()
         {
             var doc = new XmlDocument();
             doc.Load(Path.GetDirectoryName(Application.dataPath) + "/XML/ConfigAudio.xml");

@@ -312,7 +312,7 @@ namespace Lesson.Tests
             Type("3", "0");
             Player.Click("Check");
             Player.Wait(0.1f);
-            Assert.Equal("traLoiDung", Requested());
+            Assert.Equal("traLoiDung", Player.AudioName());
             Assert.Equal("B. 5 Chiếc đèn lồng như vậy cần dùng <color=#FF0000>30</color> tờ giấy", Text("QuestionB/Label"));
             Assert.Equal("DenLongB", State("LanternItem"));
         }

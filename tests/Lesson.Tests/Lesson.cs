@@ -1,7 +1,5 @@
 using System;
-using System.IO;
 using System.Linq;
-using System.Xml.Linq;
 using Lesson;
 using TMPro;
 using UnityEngine;
@@ -24,9 +22,7 @@ namespace Lesson.Tests
         protected static int Scene => SceneManager.GetActiveScene().buildIndex;
         protected static string State(string name) => Get<Animator>(name).state;
 
-        protected static string Playing() => AudioPath.Instance._sound.isPlaying ? Requested() : null;
-
-        protected static string Requested() => XDocument.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "XML", "ConfigAudio.xml")).Root.Element("audioName").Value;
+        protected static string Playing() => AudioPath.Instance._sound.isPlaying ? Player.AudioName() : null;
 
         protected static void Near(float x, float y, Vector3 actual)
         {
