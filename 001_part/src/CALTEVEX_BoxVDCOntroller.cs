@@ -26,10 +26,8 @@ public class CALTEVEX_BoxVDCOntroller : MonoBehaviour
         // đóng hộp Quiz
         else
         {
+            // The animator stays enabled, so the closing animation plays.
             anim.SetBool("exit", true);
-            // Disabling the animator freezes it on its current pose while the question is not
-            // selected.
-            anim.enabled = false;
         }
     }
     public void SetPlayingAnimation(bool isEnable)

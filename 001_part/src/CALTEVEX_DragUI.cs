@@ -19,6 +19,7 @@ public class CALTEVEX_DragUI : MonoBehaviour, IDragHandler, IEventSystemHandler,
 
     [SerializeField] private Color[] colorBox;
     [SerializeField] private bool isDrag = false;
+    private bool isPlaced;
 
     private void Start()
     {
@@ -45,6 +46,7 @@ public class CALTEVEX_DragUI : MonoBehaviour, IDragHandler, IEventSystemHandler,
         // Lets raycasts pass through the dragged box so the box underneath receives OnDrop.
         canvasGroup.blocksRaycasts = false;
         SetColorImage(1);
+        isPlaced = false;
     }
 
     public void OnEndDrag(PointerEventData eventData)
@@ -54,16 +56,17 @@ public class CALTEVEX_DragUI : MonoBehaviour, IDragHandler, IEventSystemHandler,
     }
 
     /// <summary>
-    /// This runs on every physics step while the boxes overlap, so the sound is started again each
-    /// step.
+    /// This runs on every physics step while the boxes overlap; it acts once a drag has ended, and
+    /// only once until the next drag.
     /// </summary>
     private void OnTriggerStay2D(Collider2D other)
     {
         CALTEVEX_Tag boxTag = other.GetComponent<CALTEVEX_Tag>();
-        if (boxTag == null)
+        if (boxTag == null || isDrag || isPlaced)
         {
             return;
         }
+        isPlaced = true;
         if (tagDrag == boxTag.GetStringTag())
         {
             SetColorImage(0);

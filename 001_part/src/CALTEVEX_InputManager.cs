@@ -116,7 +116,7 @@ public class CALTEVEX_InputManager : MonoBehaviour
         KeyValuePair<int,string> values = new KeyValuePair<int, string>(index,$"{value}");
         lstInput.Insert(index,values);
         ShowTextList();
-        // At five digits the digit buttons are disabled; RemoveLastKey turns them back on.
+        // At five digits the digit buttons are disabled; RemoveLastKey and OnDisable turn them back on.
         if(lstInput.Count >= limitIndexKey)
         {
             SetInteractable(false);

@@ -17,8 +17,7 @@ public class CALTEVEX_KhoiDongObject : MonoBehaviour
         // unchanged.
         ShowObject(-1);
         buttonReturn?.onClick.AddListener(ReturnStep);
-        // -1 means no question is open; ReturnStep indexes objectQues with this value, so it must
-        // run only after a valid ShowObject.
+        // -1 means no question is open; ReturnStep then shows no question again.
         objectSelectValue = -1;
     }
 
@@ -78,7 +77,10 @@ public class CALTEVEX_KhoiDongObject : MonoBehaviour
         buttonGroup.SetActive(true);
         CALTEVEX_KhoiDongController.Instance.PlayAnim(false);
         DebugUtility.Log("Return Canvas");
-        objectQues[objectSelectValue].SetActive(true);
+        if (objectSelectValue >= 0)
+        {
+            objectQues[objectSelectValue].SetActive(true);
+        }
         objectSelectValue = -1;
     }
 }

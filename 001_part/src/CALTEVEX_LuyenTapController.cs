@@ -39,7 +39,8 @@ public class CALTEVEX_LuyenTapController : MonoBehaviour
     {
         for (int i = 0; i < arr.Length; i++)
         {
-            arr[i].SetActive(i == index);
+            // childCanvas holds nulls when luyenTap is unassigned.
+            arr[i]?.SetActive(i == index);
         }
     }
     public void ActionButton()

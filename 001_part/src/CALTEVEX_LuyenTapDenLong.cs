@@ -161,8 +161,8 @@ public class CALTEVEX_LuyenTapDenLong : MonoBehaviour
     {
         // Only two clips exist, so indexes outside 0 to 1 are ignored.
         if (index < 0 || index >= 2) return;
-        // length is in seconds and normalizedTime is in loops; both are compared here as they are.
-        if (animObj3D.GetCurrentAnimatorStateInfo(0).length > animObj3D.GetCurrentAnimatorStateInfo(0).normalizedTime)
+        // normalizedTime is in loops, so below 1 the current clip is still playing.
+        if (animObj3D.GetCurrentAnimatorStateInfo(0).normalizedTime < 1)
         {
             animObj3D.SetBool("exit", true);
         }
@@ -190,21 +190,21 @@ public class CALTEVEX_LuyenTapDenLong : MonoBehaviour
         isPlaying = true;
     }
     /// <summary>
-    /// Moves over one second; Vector2 drops z, so the target's 0.31 z is not applied.
+    /// Moves over one second, z included.
     /// </summary>
-    void MovePointToPointUI(Vector2 posStart, Vector2 posEnd)
+    void MovePointToPointUI(Vector3 posStart, Vector3 posEnd)
     {
         gameObject.transform.localPosition = posStart;
         StartCoroutine(MoveObject(gameObject, posEnd));
     }
-    IEnumerator MoveObject(GameObject obj, Vector2 targetPos)
+    IEnumerator MoveObject(GameObject obj, Vector3 targetPos)
     {
         float elapsedTime = 0f;
-        Vector2 startingPos = obj.transform.localPosition;
+        Vector3 startingPos = obj.transform.localPosition;
         while (elapsedTime < 1f)
         {
             // Dividing by 1 keeps t between 0 and 1; the final set snaps to the exact target.
-            obj.transform.localPosition = Vector2.Lerp(startingPos, targetPos, elapsedTime / 1f);
+            obj.transform.localPosition = Vector3.Lerp(startingPos, targetPos, elapsedTime / 1f);
             elapsedTime += Time.deltaTime;
             yield return null;
         }

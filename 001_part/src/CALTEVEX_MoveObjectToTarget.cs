@@ -51,20 +51,20 @@ public class CALTEVEX_MoveObjectToTarget : MonoBehaviour
                 {
                     UseMoveToWards(lstTarget[currentIndex]);
                 }
-
-
-                // It stops only on reaching target, then turns to face 180 degrees; target should
-                // be the final waypoint.
-                if (Vector3.Distance(transform.localPosition, target.transform.localPosition) <= .001f)
-                {
-                    isMove = false;
-                    transform.localRotation = Quaternion.Euler(new Vector3(0, 180, 0));
-                    PlayingAnimation(false);
-                }
             }
             else
             {
                 UseMoveToWards(target);
+            }
+
+
+            // It stops only on reaching target, then turns to face 180 degrees; with waypoints,
+            // target should be the final one.
+            if (Vector3.Distance(transform.localPosition, target.transform.localPosition) <= .001f)
+            {
+                isMove = false;
+                transform.localRotation = Quaternion.Euler(new Vector3(0, 180, 0));
+                PlayingAnimation(false);
             }
         }
         // Runs every frame, so the walk or stop clip is set each frame.

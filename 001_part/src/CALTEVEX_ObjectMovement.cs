@@ -24,6 +24,8 @@ public class CALTEVEX_ObjectMovement : MonoBehaviour
     private void MovePointToPointUI(Vector2 posStart, Vector2 posEnd)
     {
         gameObject.transform.localPosition = posStart;
+        // A newer move replaces one still running, so only one sets the position and isMoveTo.
+        StopAllCoroutines();
         StartCoroutine(MoveObject(gameObject, posEnd));
     }
     private IEnumerator MoveObject(GameObject obj, Vector2 targetPos)

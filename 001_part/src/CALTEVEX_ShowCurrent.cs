@@ -22,9 +22,9 @@ public class CALTEVEX_ShowCurrent : MonoBehaviour
     public GameObject objCanvas;
     void Start()
     {
+        LoadBtnChangeCount();
         InitObject();
         ActionButton();
-        LoadBtnChangeCount();
     }
 
 
@@ -80,14 +80,13 @@ public class CALTEVEX_ShowCurrent : MonoBehaviour
 
         if (lstObjectChild.Length == 0)
         {
-            // The last child is left out of the automatic fill.
-            int size = transform.childCount - 1;
+            // The first and last children (back and next) are left out of the automatic fill.
+            int size = transform.childCount - 2;
             lstObjectChild = new Image[size];
-            buttonsLesson = new Button[size - 1];
 
             for (int i = 0; i < size; i++)
             {
-                lstObjectChild[i] = transform.GetChild(i).GetComponent<Image>();
+                lstObjectChild[i] = transform.GetChild(i + 1).GetComponent<Image>();
             }
 
         }

@@ -128,6 +128,7 @@ public class CountDownTimer : MonoBehaviour
     {
         currentTime = totalTime;
         isRunning = false;
+        isShow = false;
         UpdateTimerDisplay();
     }
 

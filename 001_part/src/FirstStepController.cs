@@ -41,9 +41,7 @@ public class FirstStepController : MonoBehaviour
         {
             CALTEVEX_LuaChon.Instance.LoadNextScene();
         });
-        // OnEnable has already started the same sequence before Start runs, so on the first enable
-        // two copies run at once.
-        StartCoroutine(SortStepActive());
+        // The sequence itself is started by OnEnable, which runs before Start.
     }
 
 

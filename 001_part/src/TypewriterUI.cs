@@ -135,18 +135,6 @@ public class TypewriterUI : MonoBehaviour
             _tmpProText.text = writer;
         }
 
-        if (leadingChar != "")
-        {
-            if (_text != null)
-            {
-                _text.text = _text.text.Substring(0, _text.text.Length - leadingChar.Length);
-            }
-            else if (_tmpProText != null)
-            {
-                _tmpProText.text = _tmpProText.text.Substring(0, _tmpProText.text.Length - leadingChar.Length);
-            }
-        }
-
         isWritingComplete = true;
         DebugUtility.Log(isWritingComplete + ", " + gameObject.name);
     }

@@ -157,7 +157,7 @@ namespace UnityEngine
             }
         }
 
-        private static void StopCoroutines(Component owner)
+        internal static void StopCoroutines(Component owner)
         {
             foreach (Coroutine co in coroutines.Where(co => co.owner == owner).ToList()) StopCoroutine(co);
         }

@@ -198,5 +198,6 @@ namespace UnityEngine
         }
 
         public void StopCoroutine(Coroutine routine) => Engine.StopCoroutine(routine);
+        public void StopAllCoroutines() => Engine.StopCoroutines(this);
     }
 }

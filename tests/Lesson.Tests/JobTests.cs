@@ -1,8 +1,10 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using Lesson;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
@@ -47,8 +49,8 @@ namespace Lesson.Tests
         [Fact]
         public void Opening_types_the_greeting_then_offers_the_start()
         {
-            Player.Load(1);
-            Player.Wait(1.1f);
+            string log = Logged(() => { Player.Load(1); Player.Wait(1.1f); });
+            Assert.Single(Regex.Matches(log, "Da nhan duoc duong dan"));
             Near(-600, -200, Pos("OpeningPika"));
             Near(0, 200, Pos("OpeningChat"));
             Assert.Equal("First", Playing());
@@ -147,8 +149,19 @@ namespace Lesson.Tests
             Player.Drag("Tag1", "BoxĐỉnh");
             Assert.Equal(new Color(0, 0.8f, 0), Get<Image>("Tag1").color);
             Assert.Equal("traLoiDung", Playing());
+            AudioClip clip = AudioPath.Instance._sound.clip;
+            Player.Wait(0.2f);
+            Assert.Same(clip, AudioPath.Instance._sound.clip);
+            var tag = Get<CALTEVEX_DragUI>("Tag1");
+            var pointer = new PointerEventData { pointerDrag = tag.gameObject, delta = new Vector2(10, 0) };
+            tag.OnBeginDrag(pointer);
+            tag.OnDrag(pointer);
+            Player.Wait(0.02f);
+            Near(Pos("BoxĐỉnh").x + 10, Pos("BoxĐỉnh").y, Pos("Tag1"));
+            Assert.Equal(Color.white, Get<Image>("Tag1").color);
             Player.Drag("Tag2", "BoxMặt");
             Assert.Equal(Color.red, Get<Image>("Tag2").color);
+            Player.Wait(0.02f);
             Assert.Equal("traLoiSai", Playing());
         }
 
@@ -257,6 +270,13 @@ namespace Lesson.Tests
             Near(new Vector3(0.5f, 1.25f, -0.5f), Pos("Ant"));
             Player.Click("ReloadAnt");
             Near(new Vector3(-0.5f, 0.25f, 0.5f), Pos("Ant"));
+            var ant = Get<CALTEVEX_MoveObjectToTarget>("Ant");
+            ant.lstTarget = new System.Collections.Generic.List<Transform>();
+            Player.Click("AntGo");
+            Player.Wait(1.5f);
+            Near(new Vector3(0.5f, 1.25f, -0.5f), Pos("Ant"));
+            Assert.False(ant.isMove);
+            Assert.Equal(180, ant.transform.localRotation.eulerAngles.y, 1);
         }
 
         [Fact]
@@ -358,6 +378,9 @@ namespace Lesson.Tests
             Assert.True(Get<Animator>("Box").enabled);
             Player.Wait(2);
             Assert.False(Get<ParticleSystem>("Firework1").isPlaying);
+            Player.Click("Answer1");
+            Assert.True(Get<Animator>("Box").enabled);
+            Assert.True(Get<Animator>("Box").GetBool("exit"));
         }
 
         [Fact]
@@ -408,6 +431,19 @@ namespace Lesson.Tests
             Assert.Equal(3, Scene);
             Player.Click("Back");
             Assert.Equal(2, Scene);
+
+            // A bar left for the automatic fill: tabs and their images are the children between Back and NextPart.
+            Load(2, () =>
+            {
+                var bar = Get<CALTEVEX_ShowCurrent>("LessonBar");
+                bar.buttonsLesson = new Button[0];
+                bar.lstObjectChild = new Image[0];
+                bar.btnNext = bar.btnPrevious = null;
+            });
+            Assert.Equal(new Color(1f, 0.8f, 0f), Get<Image>("Tab1").color);
+            Assert.Equal(Color.white, Get<Image>("Back").color);
+            Player.Click("Tab2");
+            Assert.Equal(3, Scene);
         }
 
         [Fact]
@@ -462,12 +498,7 @@ namespace Lesson.Tests
                 }
             Assert.Equal(total, clip.samples);
             Player.Wait(1);
-            var console = new StringWriter();
-            TextWriter was = Console.Out;
-            Console.SetOut(console);
-            try { CALTEVEX_LuaChon.Instance.PlayAudioName("khongCo"); }
-            finally { Console.SetOut(was); }
-            Assert.Matches("Kiểm tra đường dẫn", console.ToString());
+            Assert.Matches("Kiểm tra đường dẫn", Logged(() => CALTEVEX_LuaChon.Instance.PlayAudioName("khongCo")));
             Assert.True(Playing() == null);
             CALTEVEX_LuaChon.Instance.PlayAudioName("ring");
             AudioPath.Instance.PlayAudioLoop();

@@ -31,6 +31,26 @@ namespace Lesson.Tests
 
         protected static void Near(Vector3 expected, Vector3 actual) => Assert.True(Vector3.Distance(expected, actual) < 0.01f, $"expected {expected}, was {actual}");
 
+        // Builds a scene, lets `change` set what a scene could leave unset, then runs the first frame.
+        protected static void Load(int scene, Action change)
+        {
+            Engine.sceneBuilder = Scenes.Build;
+            Engine.LoadScene(scene);
+            change();
+            Engine.Frame();
+        }
+
+        // What the lesson prints to the console while `run` runs.
+        protected static string Logged(Action run)
+        {
+            var console = new System.IO.StringWriter();
+            System.IO.TextWriter was = Console.Out;
+            Console.SetOut(console);
+            try { run(); }
+            finally { Console.SetOut(was); }
+            return console.ToString();
+        }
+
         protected static void Type(params string[] keys)
         {
             Player.Click("Popup");

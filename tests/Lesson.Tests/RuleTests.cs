@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using Lesson;
 using NAudio.Wave;
 using UnityEngine;
@@ -88,6 +89,7 @@ namespace Lesson.Tests
         public void Right_arrow_completes_the_typing_and_it_stays_complete()
         {
             Player.Load(1);
+            typeof(TypewriterUI).GetField("leadingChar", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(Get<TypewriterUI>("Greeting"), "_");
             Player.Wait(1.3f);
             const string greeting = "Xin chào các bạn! Hôm nay chúng ta cùng tìm hiểu các khối hình nhé.";
             Assert.NotEqual(greeting, Text("Greeting"));
