@@ -73,6 +73,7 @@ public class AudioPath : MonoBehaviour
             {
                 Debug.LogError("Kiểm tra đường dẫn: " + path);
             }
+            www.Dispose();
             yield break;
         }
         // A playing clip is stopped, waiting a frame each time, before the new one loads.
@@ -95,6 +96,7 @@ public class AudioPath : MonoBehaviour
         {
             Debug.LogError("Kiểm tra đường dẫn: " + path);
         }
+        www.Dispose();
     }
     private string LoadPathConfig()
     {

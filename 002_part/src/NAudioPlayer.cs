@@ -15,6 +15,9 @@ public static class NAudioPlayer
         WaveStream waveStream = WaveFormatConversionStream.CreatePcmStream(mp3Audio);
 
         WAV wav = new WAV(AudioMemStream(waveStream).ToArray());
+        waveStream.Dispose();
+        mp3Audio.Dispose();
+        mp3Stream.Dispose();
 
         // The clip has one channel filled from the WAV left channel, with wav.SampleCount samples
         // at the file's rate.

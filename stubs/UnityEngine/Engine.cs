@@ -353,7 +353,7 @@ namespace UnityEngine
     }
 
     // Reads a local file (a path or a file:// address) at once.
-    public class WWW
+    public class WWW : IDisposable
     {
         public WWW(string url)
         {
@@ -363,6 +363,7 @@ namespace UnityEngine
 
         public bool isDone => true;
         public byte[] bytes { get; }
+        public void Dispose() { }
     }
 }
 
