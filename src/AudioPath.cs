@@ -100,12 +100,12 @@ public class AudioPath : MonoBehaviour
     }
     private string LoadPathConfig()
     {
-        string pathGP = Path.GetDirectoryName(Application.dataPath) + "\\XML\\ConfigAudio.xml";
-        if (File.Exists(pathGP))
+        string configPath = Path.GetDirectoryName(Application.dataPath) + "\\XML\\ConfigAudio.xml";
+        if (File.Exists(configPath))
         {
             Debug.Log("2 == Da nhan duoc duong dan");
             XmlDocument doc = new XmlDocument();
-            doc.Load(pathGP);
+            doc.Load(configPath);
             XmlNode root = doc.SelectSingleNode("Main");
             // Only pathSound is checked; stylePath and audioName must also exist.
             if (root["pathSound"] != null)
@@ -118,7 +118,7 @@ public class AudioPath : MonoBehaviour
         }
         else
         {
-            Debug.LogError("0 == Kiem tra duong dang" + pathGP);
+            Debug.LogError("0 == Kiem tra duong dang" + configPath);
         }
         return null;
     }

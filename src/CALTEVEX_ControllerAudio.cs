@@ -15,12 +15,12 @@ public class CALTEVEX_ControllerAudio : MonoBehaviour
 
     private void Update()
     {
-        AudioSource audioText = GetComponentInChildren<AudioSource>();
-        if (audioText != null)
+        AudioSource audioSource = GetComponentInChildren<AudioSource>();
+        if (audioSource != null)
         {
             // The AudioSource is looked up every frame so that one created or swapped in later is
             // still muted or unmuted.
-            audioText.mute = volume.isOn ? false : true;
+            audioSource.mute = volume.isOn ? false : true;
         }
     }
 }

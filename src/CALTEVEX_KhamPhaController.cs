@@ -100,11 +100,11 @@ public class CALTEVEX_KhamPhaController : MonoBehaviour
     {
         // The sibling index selects the toggle, and objsMesh is offset by one; index 0 selects a
         // toggle but leaves objSelect unchanged.
-        int _index = hitObj.transform.GetSiblingIndex();
-        tgClick.SetIndexActive(_index);
-        if (_index > 0)
+        int index = hitObj.transform.GetSiblingIndex();
+        tgClick.SetIndexActive(index);
+        if (index > 0)
         {
-            tgClick.objSelect = tgClick.objsMesh[_index-1];
+            tgClick.objSelect = tgClick.objsMesh[index-1];
         }
         tgClick.SetMoveToggleGroup(true);
         tgClick.StartObjMesh();

@@ -75,7 +75,7 @@ public class CALTEVEX_LuyenTapDenLong : MonoBehaviour
     /// Same polling as the ant lesson: on a correct or shown answer, the clip plays and the blank
     /// is filled with the result in red.
     /// </summary>
-    void QuestionControllerForAnt(int indexQues)
+    void QuestionControllerForLantern(int indexQues)
     {
         if (indexQues == 0)
         {
@@ -136,7 +136,7 @@ public class CALTEVEX_LuyenTapDenLong : MonoBehaviour
                 }
             }
         }
-        QuestionControllerForAnt(indexQues);
+        QuestionControllerForLantern(indexQues);
 
     }
 

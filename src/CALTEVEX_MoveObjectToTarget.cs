@@ -49,12 +49,12 @@ public class CALTEVEX_MoveObjectToTarget : MonoBehaviour
                 }
                 if (currentIndex < lstTarget.Count)
                 {
-                    UseMoveToWards(lstTarget[currentIndex]);
+                    UseMoveTowards(lstTarget[currentIndex]);
                 }
             }
             else
             {
-                UseMoveToWards(target);
+                UseMoveTowards(target);
             }
 
 
@@ -71,7 +71,7 @@ public class CALTEVEX_MoveObjectToTarget : MonoBehaviour
         PlayingAnimation(isMove);
 
     }
-    void UseMoveToWards(Transform target)
+    void UseMoveTowards(Transform target)
     {
         if (target == null) return;
         transform.position = Vector3.MoveTowards(transform.position, target.position, moveSpeed * Time.deltaTime);

@@ -91,11 +91,11 @@ public class CALTEVEX_SetValuePanel : MonoBehaviour
         changeContentButton.gameObject.SetActive(true);
         title.gameObject.SetActive(false);
         
-        TextMeshProUGUI tileChangeButton = changeContentButton.GetComponentInChildren<TextMeshProUGUI>();
+        TextMeshProUGUI titleChangeButton = changeContentButton.GetComponentInChildren<TextMeshProUGUI>();
 
-        if(tileChangeButton != null)
+        if(titleChangeButton != null)
         {
-            tileChangeButton.text = nextString;
+            titleChangeButton.text = nextString;
         }
     }
 }

@@ -32,11 +32,11 @@ public class JALBEVIK_DragRigidbody : MonoBehaviour
                 return;
             }
 
-            if (Physics.Raycast(Camera.main.ScreenPointToRay(Input.mousePosition), out RaycastHit hitt) && hitt.transform.name == nameObj)
+            if (Physics.Raycast(Camera.main.ScreenPointToRay(Input.mousePosition), out RaycastHit hit) && hit.transform.name == nameObj)
             {
-                Debug.Log(hitt.transform.name);
+                Debug.Log(hit.transform.name);
 
-                if (obj == hitt.collider.gameObject)
+                if (obj == hit.collider.gameObject)
                 {
                     m_rotating = true;
                     m_previousX = Input.mousePosition.x;
