@@ -20,7 +20,7 @@ public class CALTEVEX_ControllerAudio : MonoBehaviour
         {
             // The AudioSource is looked up every frame so that one created or swapped in later is
             // still muted or unmuted.
-            audioSource.mute = volume.isOn ? false : true;
+            audioSource.mute = !volume.isOn;
         }
     }
 }

@@ -45,8 +45,7 @@ public class CALTEVEX_CreatePoint : MonoBehaviour
     {
         // The "Plane" tag must be defined, or FindGameObjectsWithTag throws.
         arrPlane = GameObject.FindGameObjectsWithTag("Plane");
-        int size = arrPlane.Length;
-        meshPlane = new MeshCollider[size];
+        meshPlane = new MeshCollider[arrPlane.Length];
         for(int i = 0; i < arrPlane.Length; i++)
         {
             // Every tagged object needs a MeshCollider; otherwise this entry is null and

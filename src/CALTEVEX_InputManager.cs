@@ -84,8 +84,7 @@ public class CALTEVEX_InputManager : MonoBehaviour
     void RemoveLastKey()
     {
         if(lstInput.Count <= 0) return;
-        int index = lstInput.Count;
-        lstInput.RemoveAt(index-1);
+        lstInput.RemoveAt(lstInput.Count - 1);
         ShowTextList();
         SetInteractable(true);
     }
@@ -96,7 +95,7 @@ public class CALTEVEX_InputManager : MonoBehaviour
         transform.GetComponent<CALTEVEX_DragUI>().enabled = false;
         tgMove.onValueChanged.AddListener((bool isOn)=>{
             // Dragging is on while the toggle is off, and off while it is on.
-            transform.GetComponent<CALTEVEX_DragUI>().enabled = tgMove.isOn == true ? false : true;
+            transform.GetComponent<CALTEVEX_DragUI>().enabled = !tgMove.isOn;
         });
     }
 
@@ -113,8 +112,7 @@ public class CALTEVEX_InputManager : MonoBehaviour
     void GetCurrentButtonClick(int value)
     {
         int index = lstInput.Count;   
-        KeyValuePair<int,string> values = new KeyValuePair<int, string>(index,$"{value}");
-        lstInput.Insert(index,values);
+        lstInput.Insert(index, new KeyValuePair<int, string>(index, $"{value}"));
         ShowTextList();
         // At five digits the digit buttons are disabled; RemoveLastKey and OnDisable turn them back on.
         if(lstInput.Count >= limitIndexKey)
@@ -167,12 +165,12 @@ public class CALTEVEX_InputManager : MonoBehaviour
     {
         lstInput.Clear();
         SetInteractable(true);
-        text.text = $"{0}";
+        text.text = "0";
     }
 
     void SubmitValueInput()
     {
-        inputFieldShow.text = $"{ShowTextList()}";
+        inputFieldShow.text = ShowTextList();
         // Hiding runs OnDisable, which clears the digits and shows "0".
         gameObject.SetActive(false);
     }

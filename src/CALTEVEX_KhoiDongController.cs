@@ -54,8 +54,6 @@ public class CALTEVEX_KhoiDongController : MonoBehaviour
         // one.
         pikaMove.StartPos();
         boxMove.StartPos();
-        float pikaTime = pikaMove.duration;
-        float boxTime = boxMove.duration;
 
         pikaMove.Move();
         yield return new WaitUntil(() => pikaMove.isMoveTo);

@@ -83,7 +83,7 @@ public class CALTEVEX_LuyenTapDenLong : MonoBehaviour
             {
                 PlayAnimation(0);
                 animObj3D.SetBool("exit", false);
-                (toggleQuestion[0].GetComponentInChildren<Text>()).text = "A. Mỗi chiếc đèn lồng cần dùng <color=#FF0000>12</color> nan tre";
+                toggleQuestion[0].GetComponentInChildren<Text>().text = "A. Mỗi chiếc đèn lồng cần dùng <color=#FF0000>12</color> nan tre";
                 popupAnswer.isTrueAnswer = false;
             }
 
@@ -91,7 +91,7 @@ public class CALTEVEX_LuyenTapDenLong : MonoBehaviour
             {
                 PlayAnimation(0);
                 animObj3D.SetBool("exit", false);
-                (toggleQuestion[0].GetComponentInChildren<Text>()).text = "A. Mỗi chiếc đèn lồng cần dùng <color=#FF0000>12</color> nan tre";
+                toggleQuestion[0].GetComponentInChildren<Text>().text = "A. Mỗi chiếc đèn lồng cần dùng <color=#FF0000>12</color> nan tre";
                 popupAnswer.isShowAnswer = false;
             }
         }
@@ -101,14 +101,14 @@ public class CALTEVEX_LuyenTapDenLong : MonoBehaviour
             {
                 PlayAnimation(1);
                 animObj3D.SetBool("exit", false);
-                (toggleQuestion[1].GetComponentInChildren<Text>()).text = "B. 5 Chiếc đèn lồng như vậy cần dùng <color=#FF0000>30</color> tờ giấy";
+                toggleQuestion[1].GetComponentInChildren<Text>().text = "B. 5 Chiếc đèn lồng như vậy cần dùng <color=#FF0000>30</color> tờ giấy";
                 popupAnswer.isTrueAnswer = false;
             }
             if (popupAnswer.isShowAnswer)
             {
                 PlayAnimation(1);
                 animObj3D.SetBool("exit", false);
-                (toggleQuestion[1].GetComponentInChildren<Text>()).text = "B. 5 Chiếc đèn lồng như vậy cần dùng <color=#FF0000>30</color> tờ giấy";
+                toggleQuestion[1].GetComponentInChildren<Text>().text = "B. 5 Chiếc đèn lồng như vậy cần dùng <color=#FF0000>30</color> tờ giấy";
                 popupAnswer.isShowAnswer = false;
             }
         }
@@ -173,10 +173,9 @@ public class CALTEVEX_LuyenTapDenLong : MonoBehaviour
         objMovement.StartPos();
         bgMovement.Move();
         isPlaying = false;
-        TypewriterUI typeWriting;
         yield return new WaitUntil(() => bgMovement.isMoveTo);
         bgMovement.transform.GetChild(0).gameObject.SetActive(true);
-        typeWriting = bgMovement.transform.GetChild(0).GetComponent<TypewriterUI>();
+        TypewriterUI typeWriting = bgMovement.transform.GetChild(0).GetComponent<TypewriterUI>();
         yield return new WaitUntil(() => typeWriting.isWritingComplete);
         // The choices appear 0.5 s apart after the intro text, then the model moves in.
         toggleQuestion[0].gameObject.SetActive(true);
@@ -203,8 +202,9 @@ public class CALTEVEX_LuyenTapDenLong : MonoBehaviour
         Vector3 startingPos = obj.transform.localPosition;
         while (elapsedTime < 1f)
         {
-            // Dividing by 1 keeps t between 0 and 1; the final set snaps to the exact target.
-            obj.transform.localPosition = Vector3.Lerp(startingPos, targetPos, elapsedTime / 1f);
+            // The move lasts one second, so the elapsed time is the fraction done; the final set snaps
+            // to the exact target.
+            obj.transform.localPosition = Vector3.Lerp(startingPos, targetPos, elapsedTime);
             elapsedTime += Time.deltaTime;
             yield return null;
         }

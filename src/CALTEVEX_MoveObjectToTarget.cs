@@ -39,9 +39,9 @@ public class CALTEVEX_MoveObjectToTarget : MonoBehaviour
             {
                 // Within 0.001 the ant snaps onto the waypoint and moves to the next one; the
                 // index stays on the last.
-                if (Vector3.Distance(transform.localPosition, lstTarget[currentIndex].transform.localPosition) <= .001f)
+                if (Vector3.Distance(transform.localPosition, lstTarget[currentIndex].localPosition) <= .001f)
                 {
-                    transform.localPosition = lstTarget[currentIndex].transform.localPosition;
+                    transform.localPosition = lstTarget[currentIndex].localPosition;
                     if (currentIndex < lstTarget.Count - 1)
                     {
                         currentIndex++;
@@ -60,7 +60,7 @@ public class CALTEVEX_MoveObjectToTarget : MonoBehaviour
 
             // It stops only on reaching target, then turns to face 180 degrees; with waypoints,
             // target should be the final one.
-            if (Vector3.Distance(transform.localPosition, target.transform.localPosition) <= .001f)
+            if (Vector3.Distance(transform.localPosition, target.localPosition) <= .001f)
             {
                 isMove = false;
                 transform.localRotation = Quaternion.Euler(new Vector3(0, 180, 0));

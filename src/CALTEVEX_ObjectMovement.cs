@@ -19,7 +19,7 @@ public class CALTEVEX_ObjectMovement : MonoBehaviour
     {
         isMoveTo = false;
         // Starts from the current position, so returning mid-move does not jump.
-        MovePointToPointUI((Vector2)transform.localPosition, posStart);
+        MovePointToPointUI(transform.localPosition, posStart);
     }
     private void MovePointToPointUI(Vector2 posStart, Vector2 posEnd)
     {
@@ -37,7 +37,7 @@ public class CALTEVEX_ObjectMovement : MonoBehaviour
         while (elapsedTime < duration)
         {
             // Tính toán vị trí hiện tại dựa trên thời gian trôi qua và tốc độ di chuyển
-            obj.transform.localPosition = Vector2.Lerp(startingPos, targetPos, (elapsedTime / duration));
+            obj.transform.localPosition = Vector2.Lerp(startingPos, targetPos, elapsedTime / duration);
 
             // Tăng thời gian trôi qua dựa trên thời gian thực (Time.deltaTime)
             elapsedTime += Time.deltaTime;

@@ -39,7 +39,7 @@ public class CALTEVEX_QuestionController : MonoBehaviour
         objects[index].transform.Find("GiaiDo");
         TypewriterUI typewriterUI = objects[index].GetComponentInChildren<TypewriterUI>();
         
-        yield return new WaitUntil(()=> typewriterUI.isWritingComplete == true);
+        yield return new WaitUntil(()=> typewriterUI.isWritingComplete);
     }
     // Phương thức để kích hoạt đối tượng dựa trên chỉ mục
     public void ShowQuestion(int index)

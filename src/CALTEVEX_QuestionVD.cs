@@ -127,7 +127,6 @@ public class CALTEVEX_QuestionVD : MonoBehaviour
         {
             child.gameObject.SetActive(false);
         }
-        CALTEVEX_QuestionControllerVD question = objectMove.GetComponent<CALTEVEX_QuestionControllerVD>();
         CALTEVEX_ObjectMovement objMovement = objectMove.GetComponent<CALTEVEX_ObjectMovement>();
         // Without an CALTEVEX_ObjectMovement the coroutine stops here, and the answers stay hidden.
         if(objMovement == null)
@@ -139,7 +138,7 @@ public class CALTEVEX_QuestionVD : MonoBehaviour
         typewriterUI.gameObject.SetActive(true);
 
         // The answers stay hidden until the typewriter text has finished.
-        yield return new WaitUntil(() => typewriterUI.isWritingComplete == true);
+        yield return new WaitUntil(() => typewriterUI.isWritingComplete);
         foreach (var child in answers)
         {
             child.gameObject.SetActive(true);
@@ -153,7 +152,7 @@ public class CALTEVEX_QuestionVD : MonoBehaviour
         {
             objMovement.ReturnStartPos();
         }
-        yield return new WaitUntil(() => objMovement.isMoveTo == true);
+        yield return new WaitUntil(() => objMovement.isMoveTo);
         yield return new WaitForSeconds(1f);
         // Shown only after a correct pick, one second after the move ends.
         obj3D.SetActive(isMove);

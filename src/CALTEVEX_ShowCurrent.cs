@@ -119,7 +119,7 @@ public class CALTEVEX_ShowCurrent : MonoBehaviour
         // Part scenes start at build index 2, so scene 2 highlights tab 0.
         SetColorTag(count - 2);
         // Back stays off on the first part, scene 2.
-        btnPrevious.interactable = count > 2 ? true : false;
+        btnPrevious.interactable = count > 2;
     }
 
     public void SetColorTag(int index)
@@ -134,11 +134,9 @@ public class CALTEVEX_ShowCurrent : MonoBehaviour
 
     private void LoadBtnChangeCount()
     {
-        int countChilren = transform.childCount;
-
         if(btnNext == null)
         {
-            btnNext = transform.GetChild(countChilren - 1).GetComponent<Button>();
+            btnNext = transform.GetChild(transform.childCount - 1).GetComponent<Button>();
         }
         if(btnPrevious == null)
         {

@@ -83,17 +83,13 @@ public class CountDownTimer : MonoBehaviour
         }
         btnNextQuestion.onClick.AddListener(() =>
         {
-            {
-                ResetTimer();
-                InteractableButton(false);
-            }
+            ResetTimer();
+            InteractableButton(false);
         });
         btnPre.onClick.AddListener(() =>
         {
-            {
-                ResetTimer();
-                InteractableButton(false);
-            }
+            ResetTimer();
+            InteractableButton(false);
         });
     }
 

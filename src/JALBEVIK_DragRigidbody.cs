@@ -46,7 +46,6 @@ public class JALBEVIK_DragRigidbody : MonoBehaviour
         }
         if (m_rotating)
         {
-            Vector3 mp = Input.mousePosition;
             // Vertical mouse movement turns the object around world X and horizontal movement
             // turns it around world Y. At a rate of 3, a 10-pixel move gives 30 degrees.
             float yRotation = (Input.mousePosition.y - m_previousY)* rotationRate;

@@ -16,7 +16,7 @@ public class PlayAnim : MonoBehaviour
     IEnumerator step()
     {
         quayLai.gameObject.SetActive(false);
-        yield return new WaitUntil(() => typeUI.isWritingComplete == true);
+        yield return new WaitUntil(() => typeUI.isWritingComplete);
         foreach (GameObject anim in arrAnim)
         {
             anim.SetActive(true);

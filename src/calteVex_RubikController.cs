@@ -26,7 +26,7 @@ public class calteVex_RubikController : MonoBehaviour
         SetActiveCanvasObj(false);
         tgRotate.onValueChanged.AddListener((bool isOn) =>
         {
-            if (tgRotate.isOn == false)
+            if (!tgRotate.isOn)
             {
                 // Animation
                 anim.enabled = true;
@@ -63,7 +63,7 @@ public class calteVex_RubikController : MonoBehaviour
             anim.enabled = false;
         }
 
-        if (isRotate == false)
+        if (!isRotate)
         {
             // Each frame covers a deltaTime fraction of the remaining angle, so the cube eases
             // back to no rotation while not dragged.
@@ -73,7 +73,7 @@ public class calteVex_RubikController : MonoBehaviour
 
     void SetPlayAnimation(bool _isPlaying)
     {
-        anim.enabled = (_isPlaying);
+        anim.enabled = _isPlaying;
         if (_isPlaying)
         {
             anim.SetBool("exit", false);
